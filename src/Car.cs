@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using EZ_Pooling;
 /// <summary>
 /// Player car. It drives along local -Z at carSpeed each frame, and speed is carSpeed rounded, used

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ThirdParty.MiniJSON;
 using UnityEngine.Cloud.Analytics;
 using UnityEngine.UI;
 using Soomla.Store;
@@ -184,6 +183,12 @@ public class MenuManager : MonoBehaviour
 		
 		StoreEvents.OnMarketPurchase += onMarketPurchase;
         StoreEvents.OnRestoreTransactionsFinished += onRestoreTransactionsFinished;
+	}
+	
+	void OnDestroy()
+	{
+		StoreEvents.OnMarketPurchase -= onMarketPurchase;
+		StoreEvents.OnRestoreTransactionsFinished -= onRestoreTransactionsFinished;
 	}
 	
 	public void socialAuth()

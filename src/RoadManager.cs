@@ -7,7 +7,6 @@ using UnityEngine.UI;
 using ChartboostSDK;
 using UnityEngine.Cloud.Analytics;
 using UnityEngine.SocialPlatforms;
-using UnityEngine.SocialPlatforms.GameCenter;
 using UnityEngine.Advertisements;
 
 public class RoadManager : MonoBehaviour
