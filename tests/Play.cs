@@ -59,11 +59,21 @@ static class Play
 		return g.GetComponent<Text>().text;
 	}
 
-	// A race past its countdown, driving at the start speed.
-	public static void Race()
+	// A race past its countdown, signed in, driving at the start speed in the lane between the traffic's.
+	public static void Race(params string[] pads)
 	{
-		Launch();
-		Do("startGame", "wait 4.2");
+		Launch(true, pads);
+		Do("wait 2.5", "startGame", "wait 4.2");
+		Vector3 p = Hero.transform.position;
+		Hero.transform.position = new Vector3(3.5f, p.y, p.z);
+	}
+
+	public static GameObject Walker(float dz)
+	{
+		Vector3 p = Hero.transform.position;
+		GameObject walker = EZ_Pooling.EZ_PoolManager.Spawn(Road.peoples[0], new Vector3(p.x, -17.37f, p.z + dz), Quaternion.identity).gameObject;
+		walker.AddComponent<People>();
+		return walker;
 	}
 
 	public static GameObject Traffic(float dx, float dz)
