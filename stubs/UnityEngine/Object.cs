@@ -9,7 +9,7 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public string name;
+		public virtual string name { get; set; }
 		internal bool destroyed;
 
 		public static bool operator ==(Object a, Object b)
@@ -177,6 +177,7 @@ namespace UnityEngine
 		[NonSerialized] GameObject owner;
 
 		public GameObject gameObject { get { return owner; } internal set { owner = value; } }
+		public override string name { get { return owner.name; } set { owner.name = value; } }
 		public Transform transform { get { return owner.transform; } }
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
