@@ -193,22 +193,18 @@ public class MenuTests
 	{
 		var server = SettingsServer.Start(0, "{\"askReview\":1}");
 		System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://" + server.LocalEndpoint);
-		Launch();
-		Do("wait 3");
-		Launch(false);
-		Do("wait 3");
-		Assert.DoesNotContain("[dialog]", Said());
-		Launch(false);
-		Do("wait 3");
-		Assert.Contains("[dialog] Review Us", Said());
-		Do("answer yes");
-		Assert.Equal(500, Credits);
-		Assert.Contains("[open] " + GameConstants.gPlayLink, Said());
-		for (int i = 0; i < 3; i++)
+		var offers = new System.Collections.Generic.List<bool>();
+		string opened = "";
+		for (int launch = 1; launch <= 9; launch++)
 		{
-			Launch(false);
+			Launch(launch == 1);
 			Do("wait 3");
+			offers.Add(Said().Contains("[dialog] Review Us"));
+			Do(launch == 3 ? "answer no" : "answer yes");
+			opened += Said();
 		}
-		Assert.DoesNotContain("[dialog]", Said());
+		Assert.Equal(new[] { false, false, true, false, false, true, false, false, false }, offers);
+		Assert.Equal(500, Credits);
+		Assert.Contains("[open] " + GameConstants.gPlayLink, opened);
 	}
 }
