@@ -151,6 +151,14 @@ public class GameTests
 		stopped.transform.position = Hero.transform.position - new Vector3(0f, 0f, 3f);
 		Do("wait 0.1");
 		Assert.Equal(0f, stopped.GetComponent<NpcCar>().carSpeed);
+		Transform obstacle = Road.roads.Last.Value.GetChild(0);
+		GameObject blocked = Walker(60f);
+		blocked.transform.position = obstacle.position;
+		GameObject parked = Traffic(-7f, 60f);
+		parked.transform.position = obstacle.parent.GetChild(1).position;
+		Do("wait 0.1");
+		Assert.Equal(0f, blocked.GetComponent<People>().manSpeed);
+		Assert.Equal(0f, parked.GetComponent<NpcCar>().carSpeed);
 	}
 
 	[Fact]
