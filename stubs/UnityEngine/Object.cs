@@ -155,14 +155,7 @@ namespace UnityEngine
 			copy.transform.localScale = transform.localScale;
 			foreach (Component c in components.Where(c => !(c is Transform)).ToList())
 			{
-				var n = (Component)Activator.CreateInstance(c.GetType());
-				n.gameObject = copy;
-				copy.components.Add(n);
-				map[c] = n;
-				if (n is MonoBehaviour m)
-				{
-					Host.Added(m);
-				}
+				map[c] = copy.AddComponent(c.GetType());
 			}
 			foreach (Transform child in transform.children.ToList())
 			{
