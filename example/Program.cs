@@ -1,7 +1,6 @@
 // The host's part, which Unity plays in the game: it builds the scene being loaded, runs frames of
 // 1/30 s and passes the player's typed commands on (see the README).
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -14,9 +13,9 @@ public static class Program
 	{
 		int pad = Array.IndexOf(args, "--pad");
 		int ads = Array.IndexOf(args, "--ads");
-		AdsStandIn.unityAdsReady = ads < 0 || args[ads + 1] == "unity";
-		AdsStandIn.adColonyReady = ads < 0 || args[ads + 1] != "none";
 		AdsStandIn.skipped = ads >= 0 && args[ads + 1] == "skip";
+		AdsStandIn.unityAdsReady = ads < 0 || AdsStandIn.skipped || args[ads + 1] == "unity";
+		AdsStandIn.adColonyReady = ads < 0 || AdsStandIn.skipped || args[ads + 1] == "adcolony";
 		Launch(Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") ?? "playerprefs.txt", pad < 0 ? new string[0] : new[] { args[pad + 1] });
 		Console.WriteLine("MainMenu loaded. Type a command (see the README), e.g. show, nextCar, wait 2.");
 		string line;

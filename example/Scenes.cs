@@ -45,6 +45,9 @@ public static class Scenes
 		menu.currentCar.AddComponent<CarShowcase>();
 		menu.mainAudio = new GameObject("Menu music").AddComponent<AudioSource>();
 		menu.mainAudio.clip = new AudioClip { name = "menu music" };
+		menu.mainAudio.loop = true;
+		menu.mainAudio.volume = 0f;
+		menu.mainAudio.Play();
 	}
 
 	public static void Game()

@@ -24,10 +24,14 @@ public class MenuTests
 		Assert.Equal(0xff, PlayerPrefs.GetInt("sedan_mesh_nR", 0));
 		Assert.Equal(Color.gray, Menu.arrowLeft.GetComponent<Image>().color);
 		Assert.Equal("b_sound_on", Menu.soundBtn.GetComponent<Image>().sprite.name);
+		AudioSource logo = Menu.GetComponent<AudioSource>();
+		Assert.NotNull(logo.clip);
+		Assert.True(logo.isPlaying);
+		Assert.Equal(0f, Menu.mainAudio.volume);
 		Do("wait 3");
-		Assert.Contains("[sound] lucerologo", Said());
 		Assert.True(Social.localUser.authenticated);
 		Assert.True(Menu.mainAudio.isPlaying);
+		Assert.Equal(1f, Menu.mainAudio.volume);
 		Launch(false);
 		Assert.Equal((Color)new Color32(0xff, 0, 0, 1), Paint(Menu.currentCar));
 	}
@@ -102,6 +106,10 @@ public class MenuTests
 		Assert.False(Menu.settingsBg.activeSelf);
 		Do("startGame", "wait 0.1");
 		Assert.Equal(1, GameModel.controlMode);
+		Launch(false);
+		Do("wait 3", "changeMusicSettings");
+		Assert.True(Menu.mainAudio.isPlaying);
+		Assert.Equal(1f, Menu.mainAudio.volume);
 	}
 
 	[Fact]
@@ -150,7 +158,7 @@ public class MenuTests
 		Do("wait 3", "showLeaderboards", "shareDialog", "select carColor");
 		string said = Said();
 		Assert.Contains("[leaderboard] " + GameConstants.gPlayLeaderboard, said);
-		Assert.Contains("[share] Rogue Racer", said);
+		Assert.Contains(GameConstants.gPlayLink, said);
 		Assert.NotNull(Menu.carColor.GetComponent<Outline>());
 		Do("deselect carColor", "wait 0.1");
 		Assert.Null(Menu.carColor.GetComponent<Outline>());

@@ -125,12 +125,6 @@ namespace UnityEngine
 		{
 			return (byte)Math.Round(Math.Clamp(f, 0f, 1f) * 255f);
 		}
-
-		public override string ToString()
-		{
-			Color32 c = this;
-			return string.Format("#{0:X2}{1:X2}{2:X2}", c.r, c.g, c.b);
-		}
 	}
 
 	public struct Color32

@@ -31,7 +31,7 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			GameObject source = original as GameObject ?? ((Component)original).gameObject;
+			GameObject source = (GameObject)original;
 			var map = new Dictionary<object, object>();
 			Host.deferAwake++;
 			GameObject copy = source.Copy(map, null);
@@ -45,7 +45,7 @@ namespace UnityEngine
 			}
 			Host.deferAwake--;
 			Host.AwakePending();
-			return (Object)map[original];
+			return copy;
 		}
 
 		static void CopyFields(object from, object to, Dictionary<object, object> map)
