@@ -134,12 +134,12 @@ namespace UnityEngine
 
 		public static GameObject[] FindGameObjectsWithTag(string value)
 		{
-			return Host.objects.Where(g => g.activeInHierarchy && g.tag == value).ToArray();
+			return Host.sceneObjects.Where(g => g.tag == value).ToArray();
 		}
 
 		public static GameObject Find(string value)
 		{
-			return Host.objects.FirstOrDefault(g => g.activeInHierarchy && g.name == value);
+			return Host.sceneObjects.FirstOrDefault(g => g.name == value);
 		}
 
 		internal GameObject Copy(Dictionary<object, object> map, Transform parent)
