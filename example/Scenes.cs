@@ -151,7 +151,6 @@ public static class Scenes
 	{
 		var walker = new GameObject(name);
 		walker.AddComponent<Animator>();
-		walker.AddComponent<Animation>();
 		return Host.Prefab(walker).transform;
 	}
 }

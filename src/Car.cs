@@ -82,7 +82,7 @@ public class Car : MonoBehaviour {
                     if (brakePressed) {
                         // Braking removes 20 units per second.
                         if (carSpeed > 0) {
-                            carSpeed -= 20f * Time.deltaTime;
+                            carSpeed = Mathf.Max(0f, carSpeed - 20f * Time.deltaTime);
                         }
                     }
                     #endregion
@@ -357,7 +357,7 @@ public class Car : MonoBehaviour {
     /// This only sets engineTypeNext. The clip itself is swapped in checkAccSpeed.
     /// </summary>
     public void checkSpeed() {
-        if (brakePressed && GetComponent<AudioSource>().isPlaying) {
+        if (brakePressed && audios[1].isPlaying) {
             audios[1].Stop();
         } else if(accPressed && !audios[1].isPlaying) {
             audios[1].clip = Resources.Load("Sounds/"+engineType) as AudioClip; 

@@ -965,7 +965,6 @@ public class MenuManager : MonoBehaviour
 		string action = "carBought";
 		Dictionary<string, object> dict = new Dictionary<string, object>();
 		dict.Add("type", "car_" + currectPos);		
-		UnityAnalytics.CustomEvent(action, dict);
 		
 		int price = carPrices[currectPos];
 		
@@ -973,6 +972,7 @@ public class MenuManager : MonoBehaviour
 		
 		if(money - price >= 0)
 		{
+			UnityAnalytics.CustomEvent(action, dict);
 			PlayerPrefs.SetInt(currectPos + "_bought", 1);
 			money = money - price;
 			PlayerPrefs.SetInt("money", money);
@@ -1102,9 +1102,9 @@ public class MenuManager : MonoBehaviour
 			pause = true,
 				resultCallback = result => {
 					
+					mainAudio.volume = 0.3F;
+					
 					if (result.ToString () == "Finished") {
-						
-						mainAudio.volume = 0.3F;
 			
                         int currencyAwarded = 15;
 
@@ -1176,10 +1176,10 @@ public class MenuManager : MonoBehaviour
 	
 	public void UpdateCurrencyText(bool success, string currencyName, int currencyAwarded)
 	{
+		mainAudio.volume = 0.3F;
+		
         if( success )
         {
-			mainAudio.volume = 0.3F;
-			
 			int money = PlayerPrefs.GetInt("money", 0);
 			money = money + currencyAwarded;
 			PlayerPrefs.SetInt("money", money);
@@ -1196,7 +1196,7 @@ public class MenuManager : MonoBehaviour
 	// callback
 	public void getVideoCoins()
 	{	
-		if(Advertisement.isReady("defaultVideoAndPictureZone"))
+		if(Advertisement.isReady("rewardedVideoZone"))
 		{
 			playUnityAds();			
 		}

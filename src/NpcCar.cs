@@ -48,7 +48,7 @@ public class NpcCar : MonoBehaviour {
         if (obj.CompareTag("people")){
             obj.GetComponent<Transform>().localScale = new Vector3(1f, 0.1f, 1f);
             obj.GetComponent<People>().manSpeed = 0f;
-            obj.GetComponent<Animation>().enabled = false;
+            obj.GetComponent<Animator>().enabled = false;
 			obj.GetComponent<CapsuleCollider>().enabled = false;
         }
 		if (obj.CompareTag ("staticHeavy")) {

@@ -46,9 +46,9 @@ public class People : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (!RoadManager.gameIsPaused) {
-			// Only living walkers get their Animator back, so a killed one stays frozen after a
-			// pause.
-			if (!GetComponent<Animator> ().isActiveAndEnabled && iAmAlive) {
+			// Only living walkers that still move get their Animator back, so a killed or stopped
+			// one stays frozen after a pause.
+			if (!GetComponent<Animator> ().isActiveAndEnabled && iAmAlive && manSpeed > 0f) {
 				GetComponent<Animator> ().enabled = true;
 			}
 			transform.Translate (0, 0, manSpeed * Time.deltaTime);
@@ -63,7 +63,7 @@ public class People : MonoBehaviour {
         if (obj.CompareTag("staticHeavy") || obj.CompareTag("staticLight"))
         {
             manSpeed = 0f;
-			GetComponent<Animation>().enabled = false;
+			GetComponent<Animator>().enabled = false;
         }
     }
 	public void playKill () {

@@ -470,6 +470,7 @@ public class RoadManager : MonoBehaviour
     {
         hideHighspeed();
         reachedHighspeed = false;
+        offeredVideoDone = false;
         currentChunk = "Park";
         chunksUntilChange = 10 - numberOfRoads;
         countdown.SetActive(true);
@@ -582,7 +583,7 @@ public class RoadManager : MonoBehaviour
     }
     public void gameOver()
     {
-        if (AdColony.IsVideoAvailable(zoneId) || Advertisement.isReady("defaultVideoAndPictureZone"))
+        if (!offeredVideoDone && (AdColony.IsVideoAvailable(zoneId) || Advertisement.isReady("defaultVideoAndPictureZone")))
         {
             StartCoroutine(showVideoOffer());
         }
@@ -640,7 +641,7 @@ public class RoadManager : MonoBehaviour
     }
     public void getVideoCoins()
     {
-        if (Advertisement.isReady("defaultVideoAndPictureZone"))
+        if (Advertisement.isReady("rewardedVideoZone"))
         {
             playUnityAds();
         }
@@ -837,7 +838,7 @@ public class RoadManager : MonoBehaviour
 		foreach (GameObject car in npcCars) 
 		{
             float sqrDistance = (myCar.transform.position - car.transform.position).sqrMagnitude;
-            if (sqrDistance > radiusToDespawn)
+            if (sqrDistance <= radiusToDespawn)
             {
                 EZ_PoolManager.Despawn(car.transform);
             }

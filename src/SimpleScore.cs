@@ -51,6 +51,7 @@ public class SimpleScore : MonoBehaviour
 			yield return null;
 		}
 		if (alpha <= 0) {
+			Destroy (damage);
 			Destroy (this);
 		}
 	}

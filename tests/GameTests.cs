@@ -80,6 +80,7 @@ public class GameTests
 		Assert.False(Hero.carBroken);
 		Do("accellDown", "wait 2");
 		Assert.True(Road.totalScore > 110f);
+		Assert.Null(GameObject.Find("ScoreAnim(Clone)"));
 	}
 
 	[Fact]
@@ -99,6 +100,7 @@ public class GameTests
 		Assert.NotNull(blood);
 		Do("wait 3");
 		Assert.False(blood.activeSelf);
+		Assert.Null(GameObject.Find("TextAnim(Clone)"));
 		Road.totalScore = 250f;
 		Walker(3.5f);
 		Do("wait 0.1");
@@ -158,7 +160,13 @@ public class GameTests
 		parked.transform.position = obstacle.parent.GetChild(1).position;
 		Do("wait 0.1");
 		Assert.Equal(0f, blocked.GetComponent<People>().manSpeed);
+		Assert.False(blocked.GetComponent<Animator>().enabled);
 		Assert.Equal(0f, parked.GetComponent<NpcCar>().carSpeed);
+		GameObject run = Walker(20f);
+		run.transform.position = front.transform.position;
+		Do("wait 0.1");
+		Assert.Equal(0.1f, run.transform.localScale.y);
+		Assert.False(run.GetComponent<Animator>().enabled);
 	}
 
 	[Fact]
@@ -186,7 +194,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void WatchingTheExtraLifeVideoContinuesTheRaceWithTrafficCleared()
+	public void WatchingTheExtraLifeVideoContinuesTheRaceAndKeepsTheTrafficAhead()
 	{
 		Race();
 		GameObject npc = Traffic(0f, 8f);
@@ -203,7 +211,7 @@ public class GameTests
 		Assert.False(Hero.carBroken);
 		Assert.False(RoadManager.gameIsPaused);
 		Assert.False(Road.extraLife.activeSelf);
-		Assert.False(far.activeSelf);
+		Assert.True(far.activeSelf);
 		Assert.Empty(GameObject.FindGameObjectsWithTag("particle"));
 		Do("accellDown", "wait 1");
 		Assert.True(Hero.carSpeed > 5f);

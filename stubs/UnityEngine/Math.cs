@@ -172,6 +172,11 @@ namespace UnityEngine
 		{
 			return (int)Math.Round(f, MidpointRounding.ToEven);
 		}
+
+		public static float Max(float a, float b)
+		{
+			return Math.Max(a, b);
+		}
 	}
 
 	public static class Random

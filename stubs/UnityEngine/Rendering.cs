@@ -122,6 +122,4 @@ namespace UnityEngine
 			return false;
 		}
 	}
-
-	public class Animation : Behaviour { }
 }
