@@ -236,7 +236,7 @@ public class RoadManager : MonoBehaviour
             randomPeoplePoint = UnityEngine.Random.Range(0, peoplePoints.Length);
         }
         lastSpawnMen = randomPeoplePoint;
-        Transform newMan = EZ_Pooling.EZ_PoolManager.Spawn(peoples[UnityEngine.Random.Range(0, peoples.Length)], new Vector3(peoplePoints[randomPeoplePoint].x + road.position.x, peoplePoints[randomPeoplePoint].y + road.position.y, peoplePoints[randomPeoplePoint].z + road.position.z), Quaternion.identity);
+        Transform newMan = EZ_PoolManager.Spawn(peoples[UnityEngine.Random.Range(0, peoples.Length)], new Vector3(peoplePoints[randomPeoplePoint].x + road.position.x, peoplePoints[randomPeoplePoint].y + road.position.y, peoplePoints[randomPeoplePoint].z + road.position.z), Quaternion.identity);
         GameObject newManObj = newMan.gameObject;
         if (newManObj.GetComponent<People>() == null)
         {
@@ -245,11 +245,10 @@ public class RoadManager : MonoBehaviour
     }
     public void updateShaders(Transform obj)
     {
-        int num1 = obj.childCount;
-        for (int index = 0; index < num1; ++index)
+        for (int index = 0; index < obj.childCount; ++index)
         {
             GameObject child = obj.GetChild(index).gameObject;
-            if ((bool)child.GetComponent<Renderer>())
+            if (child.GetComponent<Renderer>())
             {
                 child.GetComponent<Renderer>().material.shader = Shader.Find("Mobile/VertexLit (Only Directional Lights)");
                 updateShaders(child.transform);
@@ -397,8 +396,8 @@ public class RoadManager : MonoBehaviour
         if (offeredVideo)
         {
             videoCountdown -= Time.deltaTime;
-            float widthScreen = 0.05f;
-            float percents = (videoCountdown / widthScreen);
+            float secondsPerPercent = 0.05f;
+            float percents = (videoCountdown / secondsPerPercent);
             if (videoCountdown <= 0)
             {
                 offeredVideo = false;
@@ -919,22 +918,22 @@ public class RoadManager : MonoBehaviour
         if (currentChunk == "Park")
         {
             int randomChunk = UnityEngine.Random.Range(0, parkChunk.Length);
-            road = (Transform)EZ_PoolManager.Spawn(parkChunk[randomChunk], coords, Quaternion.identity);
+            road = EZ_PoolManager.Spawn(parkChunk[randomChunk], coords, Quaternion.identity);
         }
         else if (currentChunk == "Countryside")
         {
             int randomChunk = UnityEngine.Random.Range(0, countrysideChunk.Length);
-            road = (Transform)EZ_PoolManager.Spawn(countrysideChunk[randomChunk], coords, Quaternion.identity);
+            road = EZ_PoolManager.Spawn(countrysideChunk[randomChunk], coords, Quaternion.identity);
         }
         else if (currentChunk == "Precity")
         {
             int randomChunk = UnityEngine.Random.Range(0, precityChunk.Length);
-            road = (Transform)EZ_PoolManager.Spawn(precityChunk[randomChunk], coords, Quaternion.identity);
+            road = EZ_PoolManager.Spawn(precityChunk[randomChunk], coords, Quaternion.identity);
         }
         else if (currentChunk == "City")
         {
             int randomChunk = UnityEngine.Random.Range(0, cityChunk.Length);
-            road = (Transform)EZ_PoolManager.Spawn(cityChunk[randomChunk], coords, Quaternion.identity);
+            road = EZ_PoolManager.Spawn(cityChunk[randomChunk], coords, Quaternion.identity);
         }
         if (road == null)
         {
@@ -976,7 +975,7 @@ public class RoadManager : MonoBehaviour
 
     public void hideTrails()
     {
-        if (trailLeft.GetComponent<TrailRenderer>().enabled || (bool)trailRight.GetComponent<TrailRenderer>() || myCar.speed <= 10f)
+        if (trailLeft.GetComponent<TrailRenderer>().enabled || trailRight.GetComponent<TrailRenderer>() || myCar.speed <= 10f)
         {
             trailLeft.GetComponent<TrailRenderer>().enabled = false;
             trailRight.GetComponent<TrailRenderer>().enabled = false;
