@@ -62,13 +62,13 @@ public class CarsDatabase
     {
         // Each channel gets its own key, e.g. Name "red" writes "red_cR"; cars sharing a Name
         // overwrite each other.
-        ZDatabase.Write(Name + "_cR", (int)cR);
-        ZDatabase.Write(Name + "_cG", (int)cG);
-        ZDatabase.Write(Name + "_cB", (int)cB);
+        ZDatabase.Write(Name + "_cR", cR);
+        ZDatabase.Write(Name + "_cG", cG);
+        ZDatabase.Write(Name + "_cB", cB);
 
-        ZDatabase.Write(Name + "_nR", (int)nR);
-        ZDatabase.Write(Name + "_nG", (int)nG);
-        ZDatabase.Write(Name + "_nB", (int)nB);
+        ZDatabase.Write(Name + "_nR", nR);
+        ZDatabase.Write(Name + "_nG", nG);
+        ZDatabase.Write(Name + "_nB", nB);
         
     }
 

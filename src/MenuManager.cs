@@ -428,7 +428,7 @@ public class MenuManager : MonoBehaviour
 		{
 			ShowcaseCar car = cars[i];
         
-       		CarsDatabase cDB = new CarsDatabase(car.model, (Color32)car.cColor, (Color32)car.nColor);
+       		CarsDatabase cDB = new CarsDatabase(car.model, car.cColor, car.nColor);
         	cDB.writeToDB();
 		}
 	}
@@ -452,7 +452,7 @@ public class MenuManager : MonoBehaviour
 		currentCar.GetComponent<Renderer> ().material.SetFloat ("_Range", 0.5F);
 		currentCar.GetComponent<Renderer> ().material.SetFloat ("_HueRange", 0.1F);
 		
-		CarsDatabase cDB = new CarsDatabase(car.model, (Color32)car.cColor, (Color32)car.nColor);
+		CarsDatabase cDB = new CarsDatabase(car.model, car.cColor, car.nColor);
         	cDB.writeToDB();
 		
 		hideColorPopup();
@@ -471,7 +471,7 @@ public class MenuManager : MonoBehaviour
 		currentCar.GetComponent<Renderer> ().material.SetFloat ("_HueRange", 0.1F);
 		
 		car.nColor = selectedColor;
-		CarsDatabase cDB = new CarsDatabase(car.model, (Color32)car.cColor, (Color32)car.nColor);
+		CarsDatabase cDB = new CarsDatabase(car.model, car.cColor, car.nColor);
        	cDB.writeToDB();
 		
 		hideColorPopup();
@@ -492,7 +492,7 @@ public class MenuManager : MonoBehaviour
 		currentCar.GetComponent<Renderer> ().material.SetFloat ("_HueRange", 0.1F);
 		
 		car.nColor = selectedColor;
-		CarsDatabase cDB = new CarsDatabase(car.model, (Color32)car.cColor, (Color32)car.nColor);
+		CarsDatabase cDB = new CarsDatabase(car.model, car.cColor, car.nColor);
        	cDB.writeToDB();
 		
 		hideColorPopup();
@@ -513,7 +513,7 @@ public class MenuManager : MonoBehaviour
 		currentCar.GetComponent<Renderer> ().material.SetFloat ("_HueRange", 0.1F);
 		
 		car.nColor = selectedColor;
-		CarsDatabase cDB = new CarsDatabase(car.model, (Color32)car.cColor, (Color32)car.nColor);
+		CarsDatabase cDB = new CarsDatabase(car.model, car.cColor, car.nColor);
        	cDB.writeToDB();
 		
 		hideColorPopup();
@@ -534,7 +534,7 @@ public class MenuManager : MonoBehaviour
 		currentCar.GetComponent<Renderer> ().material.SetFloat ("_HueRange", 0.1F);
 		
 		car.nColor = selectedColor;
-		CarsDatabase cDB = new CarsDatabase(car.model, (Color32)car.cColor, (Color32)car.nColor);
+		CarsDatabase cDB = new CarsDatabase(car.model, car.cColor, car.nColor);
        	cDB.writeToDB();
 		
 		hideColorPopup();
@@ -555,7 +555,7 @@ public class MenuManager : MonoBehaviour
 		currentCar.GetComponent<Renderer> ().material.SetFloat ("_HueRange", 0.1F);
 		
 		car.nColor = selectedColor;
-		CarsDatabase cDB = new CarsDatabase(car.model, (Color32)car.cColor, (Color32)car.nColor);
+		CarsDatabase cDB = new CarsDatabase(car.model, car.cColor, car.nColor);
        	cDB.writeToDB();
 		
 		hideColorPopup();
@@ -576,7 +576,7 @@ public class MenuManager : MonoBehaviour
 		currentCar.GetComponent<Renderer> ().material.SetFloat ("_HueRange", 0.1F);
 		
 		car.nColor = selectedColor;
-		CarsDatabase cDB = new CarsDatabase(car.model, (Color32)car.cColor, (Color32)car.nColor);
+		CarsDatabase cDB = new CarsDatabase(car.model, car.cColor, car.nColor);
        	cDB.writeToDB();
 		
 		hideColorPopup();
@@ -597,7 +597,7 @@ public class MenuManager : MonoBehaviour
 		currentCar.GetComponent<Renderer> ().material.SetFloat ("_HueRange", 0.1F);
 		
 		car.nColor = selectedColor;
-		CarsDatabase cDB = new CarsDatabase(car.model, (Color32)car.cColor, (Color32)car.nColor);
+		CarsDatabase cDB = new CarsDatabase(car.model, car.cColor, car.nColor);
        	cDB.writeToDB();
 		
 		hideColorPopup();
@@ -618,7 +618,7 @@ public class MenuManager : MonoBehaviour
 		currentCar.GetComponent<Renderer> ().material.SetFloat ("_HueRange", 0.1F);
 		
 		car.nColor = selectedColor;
-		CarsDatabase cDB = new CarsDatabase(car.model, (Color32)car.cColor, (Color32)car.nColor);
+		CarsDatabase cDB = new CarsDatabase(car.model, car.cColor, car.nColor);
        	cDB.writeToDB();
 		
 		hideColorPopup();
