@@ -46,7 +46,7 @@ public class Car : MonoBehaviour {
     /// This list is shared by every instance and cleared before each raycast, so pointIsOverUI
     /// allocates no new list per call.
     /// </summary>
-    private static List<UnityEngine.EventSystems.RaycastResult> tempRaycastResults = new List<UnityEngine.EventSystems.RaycastResult>();
+    private static List<RaycastResult> tempRaycastResults = new List<RaycastResult>();
 	
 	// Use this for initialization
 	void Start () {

@@ -7,7 +7,7 @@ using System.Collections;
 /// </summary>
 public class SimpleScore : MonoBehaviour
 {
-	private GameObject damage;
+	private GameObject score;
 	private bool needFade;
 	private float needMove = 7f;
 	private float maxY = 8f;
@@ -15,20 +15,20 @@ public class SimpleScore : MonoBehaviour
 	void Start()
 	{
 		needFade = false;
-		damage = Instantiate(Resources.Load("ScoreAnim")) as GameObject;
-		damage.transform.rotation = Quaternion.identity;
+		score = Instantiate(Resources.Load("ScoreAnim")) as GameObject;
+		score.transform.rotation = Quaternion.identity;
 		// The parent is set before localPosition, so the offset is relative to the root object.
-		damage.transform.parent = gameObject.transform.root;
-		damage.transform.localPosition = new Vector3(1.35f, 5.08f, -0f);
+		score.transform.parent = gameObject.transform.root;
+		score.transform.localPosition = new Vector3(1.35f, 5.08f, -0f);
 	}
 	
 	void Update()
 	{
-		if (damage.transform.localPosition.y <= maxY) {
-			var yDamage = (needMove * Time.deltaTime);
-			damage.transform.localPosition = new Vector3(damage.transform.localPosition.x,
-			                                             damage.transform.localPosition.y + yDamage,
-			                                             damage.transform.localPosition.z);
+		if (score.transform.localPosition.y <= maxY) {
+			var yScore = (needMove * Time.deltaTime);
+			score.transform.localPosition = new Vector3(score.transform.localPosition.x,
+			                                            score.transform.localPosition.y + yScore,
+			                                            score.transform.localPosition.z);
 		} else {
 			// The flag keeps the fade coroutine from starting again on later frames.
 			if (!needFade) {
@@ -40,18 +40,18 @@ public class SimpleScore : MonoBehaviour
 	IEnumerator FadeOut()
 	{
 		float time = 0.2f;
-		float alpha = damage.GetComponent<TextMesh>().color.a;
+		float alpha = score.GetComponent<TextMesh>().color.a;
 		while(alpha > 0)
 		{
 			// Alpha falls 5 per second, so full opacity fades in 0.2 s.
 			alpha -= Time.deltaTime / time;
-			damage.GetComponent<TextMesh>().color = new Color (damage.GetComponent<TextMesh>().color.r,
-			                                                   damage.GetComponent<TextMesh>().color.g,
-			                                                   damage.GetComponent<TextMesh>().color.b, alpha);
+			score.GetComponent<TextMesh>().color = new Color (score.GetComponent<TextMesh>().color.r,
+			                                                  score.GetComponent<TextMesh>().color.g,
+			                                                  score.GetComponent<TextMesh>().color.b, alpha);
 			yield return null;
 		}
 		if (alpha <= 0) {
-			Destroy (damage);
+			Destroy (score);
 			Destroy (this);
 		}
 	}
