@@ -507,8 +507,8 @@ public class RoadManager : MonoBehaviour
         #region Respawn Roads
         for (int i = 0; i < numberOfRoads; i++)
         {
-            Transform prefab = generateCountryside(new Vector3(0, posY, i * chunkSize));
-            roads.AddLast(prefab);
+            Transform road = generateCountryside(new Vector3(0, posY, i * chunkSize));
+            roads.AddLast(road);
         }
         #endregion
         myCar.reset();
